@@ -7,7 +7,7 @@ namespace CR_Plugin
     /// <summary>
     /// 循环结构
     /// </summary>
-    public class While : CRPlugin
+    public class While : WhilePlugin
     {
         public override string GetHelp
         {
@@ -82,7 +82,7 @@ namespace CR_Plugin
 
         protected override bool Process()
         {
-            return true;
+            return CodeParse.CaseRuleHelper.Evaluate(InputElement.GetStringByIndex(1));
         }
 
         public override bool Check()

@@ -27,7 +27,7 @@ namespace CR_Plugin
             }
 
             //获取配置
-            string[] config = CodeParse.AlgorithmHelper.Explain_CRSequence_Single_Paramter(((string)PublicData.parameters[0]).Substring(9), ' ');
+            string[] config = CodeParse.AlgorithmHelper.Explain_CRSequence_Single_Paramter(((string)PublicData.parameters[0]).Substring(4), ' ');
 
             Exp.A(config);
 
@@ -206,6 +206,7 @@ namespace CR_Plugin
                     PublicData.currentVar[config[k * 3 + 1] + "ForTimes"] = (int)loops.whileCount + "";
                     PublicData.currentVar.Remove(config[k * 3 + 1]);
                     PublicData.currentVar[config[k * 3 + 1]] = loops.LoopVar[k] + "";
+                    loops.LoopVarName.Add(config[k * 3 + 1]);
                 }
                 for (int c = 0; c < Math.Floor((decimal)((config.Length - 2) / 3)); c++)
                 {
