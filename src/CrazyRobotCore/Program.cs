@@ -46,12 +46,20 @@ namespace CR_Plugin
             Console.ReadLine();
         }
 
+        private static readonly object taskLock = new object();
+
+        /// <summary>
+        /// 运行状态是静态的,任务逐个执行:同时到达的任务等前一个结束
+        /// </summary>
         private static void RunTask(MessageQueueObject task)
         {
-            PublicData.AuthInfo = new AuthInfo();
-            PublicData.AuthInfo.UserID = task.UserID;
-            PublicData.AuthInfo.Tags = task.Tags;
-            new CodeParse.ParseCS().Run(task.CommandList);
+            lock (taskLock)
+            {
+                PublicData.AuthInfo = new AuthInfo();
+                PublicData.AuthInfo.UserID = task.UserID;
+                PublicData.AuthInfo.Tags = task.Tags;
+                new CodeParse.ParseCS().Run(task.CommandList);
+            }
         }
     }
 }

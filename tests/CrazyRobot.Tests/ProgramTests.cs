@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using CR_Plugin;
 using CrazyRobotInterface;
 using Xunit;
@@ -59,10 +60,17 @@ namespace CrazyRobot.Tests
                 string url = process.StandardOutput.ReadLine();
                 MessageQueueObject task = new MessageQueueObject { CommandList = new[] { "WriteLine remote hello", "@GetCRVar,alice" }, UserID = "alice" };
                 task.Tags["role"] = "admin";
-                ((RemoteCore)Activator.GetObject(typeof(RemoteCore), url)).Run(task);
+                RemoteCore core = (RemoteCore)Activator.GetObject(typeof(RemoteCore), url);
+                Thread first = new Thread(() => core.Run(new MessageQueueObject { CommandList = new[] { "Sleep 1000", "WriteLine first done" } }));
+                first.Start();
+                Thread.Sleep(300);
+                core.Run(task);
+                first.Join();
                 process.StandardInput.Close();
                 Assert.True(process.WaitForExit(20000));
-                Assert.Contains("remote hello", process.StandardOutput.ReadToEnd());
+                string output = process.StandardOutput.ReadToEnd();
+                Assert.Contains("remote hello", output);
+                Assert.Contains("first done", output);
                 Assert.Contains("alice.role=admin", process.StandardError.ReadToEnd());
             }
         }
