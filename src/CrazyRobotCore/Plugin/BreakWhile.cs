@@ -37,15 +37,15 @@ namespace CR_Plugin{
             }
             finally{
 
-            WhilePlugin murlp = null;
+            WhilePlugin whilePlugin = null;
                    while (this.m_ProcessPlugin.ParentPlugin != null)
                 {
                     if (this.m_ProcessPlugin.ParentPlugin.SyntaxGroupString[5].Equals("WhileLoop",StringComparison.OrdinalIgnoreCase)
                     && (this.m_ProcessPlugin.ParentPlugin is CrazyRobotInterface.WhilePlugin)
                     )
                     {
-                        murlp=this.m_ProcessPlugin.ParentPlugin as WhilePlugin;
-                        if(murlp !=null)
+                        whilePlugin=this.m_ProcessPlugin.ParentPlugin as WhilePlugin;
+                        if(whilePlugin !=null)
                         {
                             break;
                         }
@@ -57,7 +57,7 @@ namespace CR_Plugin{
                     this.m_ProcessPlugin = this.m_ProcessPlugin.ParentPlugin;
                 }
 
-                   if (murlp != null )murlp.BreakWhile();
+                   if (whilePlugin != null )whilePlugin.BreakWhile();
             }
         }
 

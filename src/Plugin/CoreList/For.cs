@@ -60,8 +60,8 @@ namespace CR_Plugin
                 }
                 else if (File.Exists(config[1]))
                 {
-                    string[] sss = File.ReadAllLines(config[1]);
-                    foreach (string s in sss)
+                    string[] fileLines = File.ReadAllLines(config[1]);
+                    foreach (string s in fileLines)
                     {
                         foreach (string s1 in strs)
                         {

@@ -57,12 +57,12 @@ namespace CR_Plugin
             else if (config[0] == "Load.CSV")
             {
                 string[] file = CodeParse.AlgorithmHelper.Explain_CRSequence_Single_Paramter(((string)PublicData.parameters[1]).Substring(9), '=');
-                string filex = PublicData.ProcessedVarStruct.ProcessCommonVar(file[1], ' ', true);
-                CodeParse.AlgorithmHelper.CheckPathValidate(filex);
+                string filePath = PublicData.ProcessedVarStruct.ProcessCommonVar(file[1], ' ', true);
+                CodeParse.AlgorithmHelper.CheckPathValidate(filePath);
 
                 if (file.Count() == 2)
                 {
-                    var csvfile = BellaRen.ExportExcel.CSV.ParseLines(filex);
+                    var csvfile = BellaRen.ExportExcel.CSV.ParseLines(filePath);
                     var groups = csvfile.GroupBy(c => c.KeyText);
 
                     //是否跳转到指定位置 key=0,500
@@ -87,7 +87,7 @@ namespace CR_Plugin
                         }
                     }
                 }
-                    var csvfile2 = BellaRen.ExportExcel.CSV.ParseLines(filex);
+                    var csvfile2 = BellaRen.ExportExcel.CSV.ParseLines(filePath);
                     var groups2 = csvfile2.GroupBy(c => c.KeyText);
 
                     var result2 = groups2.Where(c => c.Key == file[0]).FirstOrDefault();
@@ -122,15 +122,15 @@ namespace CR_Plugin
             else if (config[0] == "Load.Excel")
             {
                 string[] file = CodeParse.AlgorithmHelper.Explain_CRSequence_Single_Paramter(((string)PublicData.parameters[1]).Substring(10), '=');
-                string filex = PublicData.ProcessedVarStruct.ProcessCommonVar(file[1], ' ', true);
-                CodeParse.AlgorithmHelper.CheckPathValidate(filex);
+                string filePath = PublicData.ProcessedVarStruct.ProcessCommonVar(file[1], ' ', true);
+                CodeParse.AlgorithmHelper.CheckPathValidate(filePath);
 
                 if (file.Count() == 2)
                 {
                     
 
 
-                    var excelData = BellaRen.ExportExcel.Excel.DataSetToCellList(BellaRen.ExportExcel.Excel.GetData(filex, 0));
+                    var excelData = BellaRen.ExportExcel.Excel.DataSetToCellList(BellaRen.ExportExcel.Excel.GetData(filePath, 0));
                 
                     if (config.Length == 6)
                     {
@@ -194,9 +194,9 @@ namespace CR_Plugin
                     int col = Convert.ToInt32(PublicData.ProcessedVarStruct.ProcessCommonVar(config[5]));
                     int row = Convert.ToInt32(PublicData.ProcessedVarStruct.ProcessCommonVar(config[4]));
 
-                    if (filex.ToLower().EndsWith(".csv"))
+                    if (filePath.ToLower().EndsWith(".csv"))
                     {
-                        var csvfile = BellaRen.ExportExcel.CSV.ParseLines(filex);
+                        var csvfile = BellaRen.ExportExcel.CSV.ParseLines(filePath);
                         var groups = csvfile.GroupBy(c => c.KeyText);
                         var result = groups.Where(c => c.Key == key).FirstOrDefault();
                         if (result != null && col > 0 && result.Count() >= col)
@@ -215,7 +215,7 @@ namespace CR_Plugin
                     }
                     else
                     {
-                        var groups = BellaRen.ExportExcel.Excel.DataSetToCellList(BellaRen.ExportExcel.Excel.GetData(filex, 0)).ToList().GroupBy(c => c.ColLetter);
+                        var groups = BellaRen.ExportExcel.Excel.DataSetToCellList(BellaRen.ExportExcel.Excel.GetData(filePath, 0)).ToList().GroupBy(c => c.ColLetter);
 
                         var result = groups.Where(c => c.Key == key).FirstOrDefault();
 
