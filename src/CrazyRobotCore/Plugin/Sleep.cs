@@ -28,8 +28,7 @@ namespace CR_Plugin
         protected override bool Process()
         {
             long timev = DbExpressionParser.ConvertToLong(this.m_ProcessPlugin.SyntaxGroupString[4]);
-            int zj = ConvertTimeMilisec2Hour(timev);
-            System.Threading.Thread.Sleep(zj);
+            System.Threading.Thread.Sleep(ConvertTimeMilisec2Hour(timev));
             return true;
         }
 

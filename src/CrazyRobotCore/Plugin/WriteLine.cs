@@ -37,8 +37,7 @@ namespace CR_Plugin
 
         protected override bool Process()
         {
-            var InputString = InputElement.GetStringByIndex(1);
-            var repString = InputString;
+            var repString = InputElement.GetStringByIndex(1);
             repString= repString.Replace("[命令行参数]", WFL.GetCommandLineArg());
             Console.WriteLine(repString);
             return true;

@@ -45,7 +45,7 @@ namespace CR_Plugin
             }
             if (loops._StepSize != null)
             {
-                string[] step = CodeParse.AlgorithmHelper.Explain_CRSequence_Single_Paramter((string)loops._StepSize, ' ');
+                string[] step = CodeParse.AlgorithmHelper.Explain_CRSequence_Single_Paramter(loops._StepSize, ' ');
                 if (loops.IsInc)
                 {
 

@@ -203,12 +203,12 @@ namespace CR_Plugin
                         }
                     }
                     PublicData.currentVar.Remove(config[k * 3 + 1] + "ForTimes");
-                    PublicData.currentVar[config[k * 3 + 1] + "ForTimes"] = (int)loops.whileCount + "";
+                    PublicData.currentVar[config[k * 3 + 1] + "ForTimes"] = loops.whileCount + "";
                     PublicData.currentVar.Remove(config[k * 3 + 1]);
                     PublicData.currentVar[config[k * 3 + 1]] = loops.LoopVar[k] + "";
                     loops.LoopVarName.Add(config[k * 3 + 1]);
                 }
-                for (int c = 0; c < Math.Floor((decimal)((config.Length - 2) / 3)); c++)
+                for (int c = 0; c < (config.Length - 2) / 3; c++)
                 {
                     if (config[c * 3 + 2 + 2].Contains("-"))
                     {
@@ -312,11 +312,11 @@ namespace CR_Plugin
                     var tmp_loop = tmp_for as Loops;
                     if (tmp_loop.Name == "For")
                     {
-                        (tmp_for as Loops).iLastLogicNest = parsecs.iLastLogicNest + 1;
+                        tmp_loop.iLastLogicNest = parsecs.iLastLogicNest + 1;
                     }
                 }
                 loops.arrayIndex = new int[1];
-                loops.arrayIndex[0] = (int)loops.whileCount;
+                loops.arrayIndex[0] = loops.whileCount;
             }
 
       

@@ -50,12 +50,12 @@ namespace CR_Plugin
   
             for (int k = PublicData.CodeLine; k < PublicData.CR_Command_List.Length; k++)
             {
-                if (((string)PublicData.CR_Command_List[k]).Trim() == "@Endif" || ((string)PublicData.CR_Command_List[k]).Trim() == "@EndIf")
+                if (PublicData.CR_Command_List[k].Trim() == "@Endif" || PublicData.CR_Command_List[k].Trim() == "@EndIf")
                 {
                     PublicData.JumpCommand.Remove(k);
                     PublicData.JumpCommand[k] = "@Label_EndIf_" + PublicData.CodeLine;
                 }
-                if (((string)PublicData.CR_Command_List[k]).Trim().StartsWith("@Else") || ((string)PublicData.CR_Command_List[k]).Trim().StartsWith("@ElseIf"))
+                if (PublicData.CR_Command_List[k].Trim().StartsWith("@Else") || PublicData.CR_Command_List[k].Trim().StartsWith("@ElseIf"))
                 {
                     PublicData.JumpCommand.Remove(k);
                     PublicData.JumpCommand[k] = "@Label_EndIf_" + PublicData.CodeLine + "_Else";
